@@ -300,6 +300,10 @@ public class GameController : MonoBehaviour
     #region Multi Player
     public void MultiPlayerFinish(bool isWin)
     {
+        if (isWin)
+            lvlCompleteScriptRef.Invoke("Open", 1.5f);
+        else if (levelFailRef)
+            levelFailRef.gameObject.SetActive(true);
     }
     #endregion
 

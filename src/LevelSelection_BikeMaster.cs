@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class LevelSelection_BikeMaster : MonoBehaviour
+{
+    public static int SelectedLevel = 1;
+}

@@ -1,0 +1,5 @@
+[System.Serializable]
+public class MultiPlayerPackage
+{
+    public MultiPlayerWorlds[] Levels;
+}
