@@ -48,9 +48,9 @@ public static class Host
             case "video": GameController.Instance.watchVideoResume(); break;
             case "home": GameController.Instance.GoHome(); break;
             case "more": GameController.Instance.moreGames(); break;
-            case "finish": Object.FindObjectOfType<LevelFinishTrigger>().gameObject.SendMessage("OnTriggerEnter2D", bike); break;
-            case "ramp": Object.FindObjectOfType<MoveOtherObject>().gameObject.SendMessage("OnTriggerEnter2D", bike); break;
-            case "rock": Object.FindObjectOfType<MoveOtherObject>().gameObject.SendMessage("OnTriggerEnter2D", rock); break;
+            case "finish": Ride<LevelFinishTrigger>(bike); break;
+            case "ramp": Ride<MoveOtherObject>(bike); break;
+            case "rock": Ride<MoveOtherObject>(rock); break;
             case "tap": Input.Tap(GameObject.all.Last(g => g.name == arg[1]).transform.position); break;
             case "wait": Time.Run(float.Parse(arg[1])); break;
             default: throw new System.ArgumentException("unknown step " + step);
@@ -58,6 +58,9 @@ public static class Host
         Time.Run(Time.step);
         return State(step);
     }
+
+    /// <summary>The collider rides into the trigger of the loaded level's T.</summary>
+    static void Ride<T>(Collider2D by) where T : Component => Object.FindObjectOfType<T>().gameObject.SendMessage("OnTriggerEnter2D", by);
 
     static string On(GameObject g) => g.activeInHierarchy ? "on" : "off";
     static string At(GameObject g) => $"({g.transform.position.x}, {g.transform.position.y})";

@@ -26,6 +26,14 @@ public class JobTests
         foreach (var part in parts) Assert.Contains(part, line);
     }
 
+    /// <summary>Runs the step and checks that it loaded "1GamePlay" again: the host built the scene anew.</summary>
+    static void Reloads(string step)
+    {
+        var game = Host.Game;
+        Has(Host.Step(step), "scene=1GamePlay");
+        Assert.NotSame(game, Host.Game);
+    }
+
     [Fact]
     public void FailShowsCountdownThenFailPageOncePerScene()
     {
@@ -48,9 +56,7 @@ public class JobTests
     public void VideoDuringCountdownReloadsWithoutFail()
     {
         Play("", "fail", "wait:1");
-        var game = Host.Game;
-        Has(Host.Step("video"), "scene=1GamePlay");
-        Assert.NotSame(game, Host.Game);
+        Reloads("video");
         Has(Host.Step("wait:6"), "prefail=off", "failpage=off", "levelscore=1000 fails=0");
     }
 
@@ -101,8 +107,7 @@ public class JobTests
         Host.Step("tap:Levelreplay");
         Assert.Same(game, Host.Game);
         Host.Step("wait:1");
-        Host.Step("tap:Levelreplay");
-        Assert.NotSame(game, Host.Game);
+        Reloads("tap:Levelreplay");
         Has(Play("", "fail", "wait:6", "tap:Home"), "scene=2StuntmasterMenu", "fails=0");
     }
 
@@ -133,8 +138,6 @@ public class JobTests
     public void TapToPlayReloadsTheGameplay()
     {
         Play("", "finish", "wait:2");
-        var game = Host.Game;
-        Has(Host.Step("tap:TapToPlay"), "scene=1GamePlay");
-        Assert.NotSame(game, Host.Game);
+        Reloads("tap:TapToPlay");
     }
 }
