@@ -14,8 +14,8 @@ namespace UnityEngine
         internal bool gone;
         public static implicit operator bool(Object o) => o is not null && !o.gone;
         public override string ToString() => $"{name} ({GetType().FullName})";
-        public static T FindObjectOfType<T>() where T : Component =>
-            GameObject.all.Where(g => g.activeInHierarchy).Select(g => g.GetComponent<T>()).FirstOrDefault(c => c != null);
+        internal static IEnumerable<T> Active<T>() => GameObject.all.Where(g => g.activeInHierarchy).SelectMany(g => g.comps.OfType<T>());
+        public static T FindObjectOfType<T>() where T : Component => Active<T>().FirstOrDefault();
 
         public static GameObject Instantiate(GameObject original)
         {
@@ -162,7 +162,7 @@ namespace UnityEngine
                 frame++;
                 if (Input.down && Physics.Raycast(new Ray { origin = Input.mousePosition }, out var hit))
                     hit.collider.gameObject.SendMessage("OnMouseDown");
-                var live = GameObject.all.Where(g => g.activeInHierarchy).SelectMany(g => g.comps.OfType<MonoBehaviour>()).ToList();
+                var live = Object.Active<MonoBehaviour>().ToList();
                 foreach (var b in live) if (!b.started && b) { b.started = true; b.Call("Start"); }
                 foreach (var b in live) if (b && b.gameObject.activeInHierarchy) b.Call("Update");
                 Input.down = false;
@@ -240,8 +240,8 @@ namespace UnityEngine
         {
             hit = new RaycastHit
             {
-                collider = GameObject.all.Where(g => g.activeInHierarchy).Select(g => g.GetComponent<Collider>()).FirstOrDefault(c =>
-                    c != null && Math.Abs(ray.origin.x - c.transform.position.x) <= c.transform.localScale.x / 2
+                collider = Object.Active<Collider>().FirstOrDefault(c =>
+                    Math.Abs(ray.origin.x - c.transform.position.x) <= c.transform.localScale.x / 2
                     && Math.Abs(ray.origin.y - c.transform.position.y) <= c.transform.localScale.y / 2)
             };
             return hit.collider != null;
