@@ -117,9 +117,9 @@ public class GameController : MonoBehaviour
         {
             totalFails = 0;
         }
-        Invoke("StopeSounddds", 5f);
+        Invoke("StopSounds", 5f);
     }
-    void StopeSounddds()
+    void StopSounds()
     {
         if (SoundManager.obj)
         {
