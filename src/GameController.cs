@@ -35,7 +35,7 @@ public class GameController : MonoBehaviour
     public delegate void LevelComplete();
     public static event LevelFail levelFailEvent;
     public static event LevelComplete levelCompleteEvent;
-    private bool Isadloaded;
+    private bool isVideoRewarded;
 
     void Start()
     {
@@ -68,14 +68,14 @@ public class GameController : MonoBehaviour
 
     void MakeRealfail()
     {
-        // A rewarded video that finished during the countdown sets Isadloaded, and then the fail
+        // A rewarded video that finished during the countdown sets isVideoRewarded, and then the fail
         // screen is skipped. The flag is cleared for the next fail.
-        if (!Isadloaded)
+        if (!isVideoRewarded)
         {
             MakeFullFail();
 
         }
-        Isadloaded = false;
+        isVideoRewarded = false;
     }
 
     public void UpdateText(float Val)
@@ -312,20 +312,20 @@ public class GameController : MonoBehaviour
     {
         Watchingvideo = true;
         Debug.Log("<------Ad-----> ");
-        Isadloaded = false;
+        isVideoRewarded = false;
         AdManager.instance.ShowRewardVideoWithCallback((bool result) =>
             {
                 Debug.Log("Ad-----> " + result);
                 if (result == true)
                 {
-                    Isadloaded = true;
+                    isVideoRewarded = true;
                     if (levelFailRef)
                         levelFailRef.gameObject.SetActive(false);
 
                     loading.LoadTheLevel("1GamePlay");
                 }
             });
-        Debug.Log("<------Ad-----> " + Isadloaded);
+        Debug.Log("<------Ad-----> " + isVideoRewarded);
     }
 
 }
