@@ -268,20 +268,20 @@ public class GameController : MonoBehaviour
         levelCompleteEvent();
     }
 
-    private float[] zpos = new float[] { 3, 1.5f, 0, 3, 1.5f, 0 };
+    private float[] xOffsets = new float[] { 3, 1.5f, 0, 3, 1.5f, 0 };
 
     IEnumerator showLevelCompAnim()
     {
         GameObject eff = null;
         eff = Instantiate(GameEffectsControler.instance.particleSystems[0]) as GameObject;
         // The first burst sits 3 units left of the centre and 3 units above it.
-        eff.transform.position = lcEffectsPos - new Vector3(zpos[0], -3, 0);
+        eff.transform.position = lcEffectsPos - new Vector3(xOffsets[0], -3, 0);
         // Three end effects appear 0.5 s apart, at x offsets 3, 1.5 and 0 to the left of the
         // centre.
         for(int i = 0;i<3; i++)
         {
             eff = Instantiate(GameEffectsControler.instance.EndParticleEffects[i]) as GameObject;
-            eff.transform.position = lcEffectsPos - new Vector3(zpos[i], 0, 0);
+            eff.transform.position = lcEffectsPos - new Vector3(xOffsets[i], 0, 0);
             yield return new WaitForSeconds(0.5f);
         }
     }
