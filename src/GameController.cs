@@ -78,7 +78,7 @@ public class GameController : MonoBehaviour
         isVideoRewarded = false;
     }
 
-    public void UpdateText(float Val)
+    public void UpdateFill(float Val)
     {
         ContimueTime_img.fillAmount = Val;
     }
@@ -93,7 +93,7 @@ public class GameController : MonoBehaviour
 
             // Fills the continue image from 0 to 1 over 5 s. MakeRealfail is scheduled for the
             // same 5 s so it fires as the bar fills.
-            iTween.ValueTo(this.gameObject, iTween.Hash("from", 0, "to", 1, "easetype", iTween.EaseType.linear, "time", 5, "onupdate", "UpdateText"));
+            iTween.ValueTo(this.gameObject, iTween.Hash("from", 0, "to", 1, "easetype", iTween.EaseType.linear, "time", 5, "onupdate", "UpdateFill"));
             this.Invoke("MakeRealfail", 5f);
         }
     }
