@@ -21,7 +21,7 @@ public class LevelsManager : MonoBehaviour
 
 	public MultiPlayerPackage[] MultiPlayerWorldList;
 
-	public static LevelsManager mee;
+	public static LevelsManager Instance;
 
 	public Levelhandler currentLvlObj;
 
@@ -36,7 +36,7 @@ public class LevelsManager : MonoBehaviour
 
 	private void Awake()
 	{
-		mee = this;
+		Instance = this;
 		MonoBehaviour.print("GOT NO: a d " + RenderSettings.ambientSkyColor);
 		// Both markers start off, and exactly one is turned on per world, with worlds 3 to 5
 		// reusing the first. Any other world leaves gob null.

@@ -116,7 +116,7 @@ public class JobTests
     {
         RenderSettings.fog = true;
         Play("level=3");
-        Assert.Equal("W1-L3(Clone)", LevelsManager.mee.currentLvlObj.name);
+        Assert.Equal("W1-L3(Clone)", LevelsManager.Instance.currentLvlObj.name);
         Assert.Equal("Sky1", RenderSettings.skybox.name);
         Assert.False(RenderSettings.fog);
         Play("world=4 level=2");
