@@ -53,8 +53,8 @@ public class GameController : MonoBehaviour
     {
         // These are paired with the removals in OnDisable, so a re-enabled object is not
         // subscribed twice.
-        levelFailEvent += new LevelFail(levelFailed);
-        levelCompleteEvent += new LevelComplete(levelCompleted);
+        levelFailEvent += levelFailed;
+        levelCompleteEvent += levelCompleted;
 
         isLevelFailed = false;
         isLevelCompleted = false;
@@ -62,8 +62,8 @@ public class GameController : MonoBehaviour
 
     void OnDisable()
     {
-        levelFailEvent -= new LevelFail(levelFailed);
-        levelCompleteEvent -= new LevelComplete(levelCompleted);
+        levelFailEvent -= levelFailed;
+        levelCompleteEvent -= levelCompleted;
     }
 
     void MakeRealfail()
@@ -186,8 +186,6 @@ public class GameController : MonoBehaviour
         // The completion page opens after 1.5 s, letting the effects start first.
         lvlCompleteScriptRef.Invoke("Open", 1.5f);
 
-        string AllBikesDone = PlayerPrefs.GetString(PlayerPrefManager.AllbikesDone, "false");
-
         UnlockNextLevel();
 
         StartCoroutine(showLevelCompAnim());
@@ -272,15 +270,14 @@ public class GameController : MonoBehaviour
 
     IEnumerator showLevelCompAnim()
     {
-        GameObject eff = null;
-        eff = Instantiate(GameEffectsControler.instance.particleSystems[0]) as GameObject;
+        GameObject eff = Instantiate(GameEffectsControler.instance.particleSystems[0]);
         // The first burst sits 3 units left of the centre and 3 units above it.
         eff.transform.position = lcEffectsPos - new Vector3(xOffsets[0], -3, 0);
         // Three end effects appear 0.5 s apart, at x offsets 3, 1.5 and 0 to the left of the
         // centre.
         for(int i = 0;i<3; i++)
         {
-            eff = Instantiate(GameEffectsControler.instance.EndParticleEffects[i]) as GameObject;
+            eff = Instantiate(GameEffectsControler.instance.EndParticleEffects[i]);
             eff.transform.position = lcEffectsPos - new Vector3(xOffsets[i], 0, 0);
             yield return new WaitForSeconds(0.5f);
         }

@@ -8,7 +8,6 @@ namespace MyHelpers
         public const string levelsUnlocked = "levelsUnlocked";
         public const string levels_Wa_Unlocked = "levels_Wa_Unlocked";
         public const string levels_Wb_Unlocked = "levels_Wb_Unlocked";
-        public const string AllbikesDone = "AllbikesDone";
 
         public static int getIntVal(string key, int defaultValue)
         {

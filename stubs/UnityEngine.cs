@@ -271,10 +271,9 @@ namespace UnityEngine
 
     public static class PlayerPrefs
     {
-        static readonly Dictionary<string, object> saved = new();
-        public static int GetInt(string key, int defaultValue) => saved.TryGetValue(key, out var v) ? (int)v : defaultValue;
+        static readonly Dictionary<string, int> saved = new();
+        public static int GetInt(string key, int defaultValue) => saved.TryGetValue(key, out var v) ? v : defaultValue;
         public static void SetInt(string key, int value) => saved[key] = value;
-        public static string GetString(string key, string defaultValue) => saved.TryGetValue(key, out var v) ? (string)v : defaultValue;
         public static void DeleteAll() => saved.Clear();
     }
 }
