@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class Levelfail : MonoBehaviour
 {
-	private RaycastHit hit = default(RaycastHit);
+	private RaycastHit hit;
 
 	public GameObject Titleobj;
 
@@ -34,7 +34,7 @@ public class Levelfail : MonoBehaviour
 		iTween.ScaleFrom(Replay, iTween.Hash("x", 0, "y", 0, "time", 0.35, "delay", 0.45, "easetype", "easeoutelastic"));
 		AdManager.instance.RunActions(AdManager.PageType.LF, LevelsManager.levelToLoad, 0);
 		Invoke("Enablebg", 0.5f);
-		base.gameObject.AddComponent<AudioSource>();
+		gameObject.AddComponent<AudioSource>();
 		GetComponent<AudioSource>().Play();
 		pauseBtn.SetActive(false);
 		retryReady = false;
@@ -72,7 +72,7 @@ public class Levelfail : MonoBehaviour
 				// Home, Levelreplay and Moregames.
 				if (hit.collider.name == "Home")
 				{
-					UnityEngine.Debug.Log("GO home");
+					Debug.Log("GO home");
 					GameController.savepoint = Vector3.one;
 					// Scales down from 1.2 times the current size as press feedback.
 					iTween.ScaleFrom(hit.transform.gameObject, iTween.Hash("scale", hit.transform.localScale * 1.2f, "time", 0.3f));
@@ -87,7 +87,7 @@ public class Levelfail : MonoBehaviour
 				else if (hit.collider.name == "Moregames")
 				{
 					iTween.ScaleFrom(hit.transform.gameObject, iTween.Hash("scale", hit.transform.localScale * 1.2f, "time", 0.3f));
-					AdManager.instance.BuyItem(2, true, base.gameObject);
+					AdManager.instance.BuyItem(2, true, gameObject);
 				}
 			}
 		}

@@ -31,24 +31,24 @@ public class LevelsManager : MonoBehaviour
 
 	private void OnDisable()
 	{
-		UnityEngine.Debug.Log("hello---------------");
+		Debug.Log("hello---------------");
 	}
 
 	private void Awake()
 	{
 		Instance = this;
-		MonoBehaviour.print("GOT NO: a d " + RenderSettings.ambientSkyColor);
+		print("GOT NO: a d " + RenderSettings.ambientSkyColor);
 		// Both markers start off, and exactly one is turned on per world, with worlds 3 to 5
 		// reusing the first. Any other world leaves gob null.
 		Level_obj[0].SetActive(false);
 		Level_obj[1].SetActive(false);
-		UnityEngine.Debug.Log("--- " + SelectWorld_BM.selectedWorld);
+		Debug.Log("--- " + SelectWorld_BM.selectedWorld);
 		switch (SelectWorld_BM.selectedWorld)
 		{
 		case 1:
-			MonoBehaviour.print(levels.Length + " GOT NO:  " + levelToLoad);
-			MonoBehaviour.print("SC:a " + levels[levelToLoad]);
-			gob = UnityEngine.Object.Instantiate(levels[levelToLoad]);
+			print(levels.Length + " GOT NO:  " + levelToLoad);
+			print("SC:a " + levels[levelToLoad]);
+			gob = Instantiate(levels[levelToLoad]);
 			// Only world 1 sets currentLvlObj.
 			currentLvlObj = gob.GetComponent<Levelhandler>();
 			RenderSettings.skybox = WorldSky[0];
@@ -57,29 +57,29 @@ public class LevelsManager : MonoBehaviour
 			RenderSettings.ambientSkyColor = new Vector4(0.735f, 0.664f, 0.535f, 1f);
 			break;
 		case 2:
-			MonoBehaviour.print("GOT NO:" + levelToLoad);
-			MonoBehaviour.print("SC:b " + levels_w2[levelToLoad]);
-			gob = UnityEngine.Object.Instantiate(levels_w2[levelToLoad]);
+			print("GOT NO:" + levelToLoad);
+			print("SC:b " + levels_w2[levelToLoad]);
+			gob = Instantiate(levels_w2[levelToLoad]);
 			RenderSettings.skybox = WorldSky[1];
 			Level_obj[1].SetActive(true);
 			break;
 		case 3:
 			// Worlds 3, 4 and 5 read MultiPlayerWorldList entries 0, 1 and 2.
-			gob = UnityEngine.Object.Instantiate(MultiPlayerWorldList[0].Levels[levelToLoad].Level);
+			gob = Instantiate(MultiPlayerWorldList[0].Levels[levelToLoad].Level);
 			RenderSettings.skybox = MultiPlayerWorldList[0].Levels[levelToLoad].SkyBox;
 			Level_obj[0].SetActive(true);
 			RenderSettings.fog = false;
 			RenderSettings.ambientSkyColor = new Vector4(0.976f, 0.89f, 0.725f, 1f);
 			break;
 		case 4:
-			gob = UnityEngine.Object.Instantiate(MultiPlayerWorldList[1].Levels[levelToLoad].Level);
+			gob = Instantiate(MultiPlayerWorldList[1].Levels[levelToLoad].Level);
 			RenderSettings.skybox = MultiPlayerWorldList[1].Levels[levelToLoad].SkyBox;
 			Level_obj[0].SetActive(true);
 			RenderSettings.fog = false;
 			RenderSettings.ambientSkyColor = new Vector4(0.976f, 0.89f, 0.725f, 1f);
 			break;
 		case 5:
-			gob = UnityEngine.Object.Instantiate(MultiPlayerWorldList[2].Levels[levelToLoad].Level);
+			gob = Instantiate(MultiPlayerWorldList[2].Levels[levelToLoad].Level);
 			RenderSettings.skybox = MultiPlayerWorldList[2].Levels[levelToLoad].SkyBox;
 			Level_obj[0].SetActive(true);
 			RenderSettings.fog = false;
@@ -97,13 +97,12 @@ public class LevelsManager : MonoBehaviour
 			BikeUpgrade.Instance.FinalPosition = gob.GetComponentInChildren<LevelFinishTrigger>().transform.position;
 			// Only x counts, so start x 10 and finish x 250 give 240.
 			BikeUpgrade.Instance.distance = Mathf.Abs(BikeUpgrade.Instance.StartPosition.x - BikeUpgrade.Instance.FinalPosition.x);
-			UnityEngine.Debug.Log(" multiplayer Distance is " + BikeUpgrade.Instance.distance);
+			Debug.Log(" multiplayer Distance is " + BikeUpgrade.Instance.distance);
 		}
 	}
 
 	public static string GetThemeFrmLvl(int lvl)
 	{
-		string result = string.Empty;
-		return result;
+		return string.Empty;
 	}
 }
